@@ -1,0 +1,10 @@
+using EduUtils.Visual;
+using UnityEngine;
+
+namespace Scripts.Asalt.Interface
+{
+    public class StatsBar : ScalingBar
+    {
+        public ObjectSequenceNumberDisplay PercentageNumber;
+    }
+}

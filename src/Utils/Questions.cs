@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+using UnityEngine.Networking;
+using EduSoft.Json;
+using EduUtils.Data;
+
+
+namespace Scripts.Asalt.Utils
+{
+    [CreateAssetMenu(fileName = "Questions", menuName = "ScriptableObjects/FetchQuestions", order = 1)]
+    public class QuestionsMap : ScriptableObject
+    {
+        public List<TestQuestion> Questions = new List<TestQuestion>();
+
+        public GUILayoutOption[] Data => GUILayoutOption();
+
+        private GUILayoutOption[] GUILayoutOption()
+        {
+            return Questions.Select(q => GUILayout.Width(100)).ToArray();
+        }
+
+        public TestQuestion GetQuestionsByFilter(int filter)
+        {
+            return Questions[filter];
+        }
+
+        public TestsItem[] GetAllQuestions()
+        {
+            List<TestsItem> cQuestions = new List<TestsItem>();
+            // find all unused questions
+            foreach (var question in Questions)
+            {
+                foreach (var item in question.TestsItems)
+                {
+                    StringBuilder sb = new StringBuilder();
+                    sb.Append(item.Question);
+                    foreach (var answer in item.Answers)
+                    {
+                        sb.Append(answer);
+                    }
+
+                    if (!PlayerPrefs.HasKey(new Crypto().Encrypt(sb.ToString())))
+                    {
+                        cQuestions.Add(item);
+                    }
+                    else
+                    {
+                        Debug.Log("Question: " + item.Question + " is used! "+ Array.IndexOf(question.TestsItems.ToArray(), item));
+
+                    }
+                }
+
+            }
+
+            //fill questions to 20/items for test
+            if (cQuestions.Count < 20)
+            {
+                foreach (var question in Questions)
+                {
+                    foreach (var item in question.TestsItems)
+                    {
+                        if (!cQuestions.Contains(item))
+                        {
+                            cQuestions.Add(item);
+
+                            if (cQuestions.Count >= 20)
+                            {
+                                return cQuestions.ToArray();
+                            }
+                        }
+                    }
+                }
+            } 
+            return cQuestions.ToArray();
+        }
+
+        public int GetTestItemIndex(TestsItem testItem)
+        {
+            foreach (var question in Questions)
+            {
+               foreach (var item in question.TestsItems)
+                {
+                    if (item == testItem)
+                    {
+                        return Array.IndexOf(question.TestsItems.ToArray(), testItem);
+                    }
+                }
+            }
+            return -1;
+        }
+
+        public string GetTestNameByFilter(int filterId) => 
+            Questions.Find(e => int.Parse(e.Filter) == filterId).TestName;
+
+    }
+
+    [Serializable]
+    public class TestQuestion
+    {
+        public string TestName;
+        public string Filter;
+        public List<TestsItem> TestsItems;
+    }
+
+    [System.Serializable]
+    public class TestsRoot
+    {
+        public List<TestQuestion> Questions;
+    }
+    [System.Serializable]
+    public class TestsItem
+    {
+        public string Question;
+        public string Image;
+        public List<string> Answers;
+        public int ItemFilter = 1;
+        public string Template;
+    }
+
+}
