@@ -3,8 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using UnityEngine.Networking;
-using EduSoft.Json;
 using EduUtils.Data;
 
 
