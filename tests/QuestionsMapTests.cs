@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using EduUtils.Data;
 using Scripts.Asalt.Utils;
@@ -10,18 +8,11 @@ using Xunit;
 
 public class QuestionsMapTests
 {
-    static QuestionsMap Load()
-    {
-        var map = ScriptableObject.CreateInstance<QuestionsMap>();
-        JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Questions.json")), map);
-        return map;
-    }
-
     [Fact]
     public void GetAllQuestionsGivesUnusedFirstThenFillsToTwentyWithUsed()
     {
         PlayerPrefs.DeleteAll();
-        var map = Load();
+        var map = Scenes.Questions;
         var all = map.Questions.SelectMany(q => q.TestsItems).ToList();
         Assert.Equal(all, map.GetAllQuestions());
 
@@ -35,7 +26,7 @@ public class QuestionsMapTests
     [Fact]
     public void TestNameAndItemIndexAreFound()
     {
-        var map = Load();
+        var map = Scenes.Questions;
         Assert.Equal("Verbul", map.GetTestNameByFilter(3));
         Assert.Equal(2, map.GetTestItemIndex(map.GetQuestionsByFilter(4).TestsItems[2]));
         Assert.Equal(-1, map.GetTestItemIndex(new TestsItem()));
