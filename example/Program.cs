@@ -26,19 +26,20 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         }
         Input.Click(target);
     }
-    else if (words[0] == "tap" && words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
-        && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var y))
+    else if (words[0] == "tap" && words.Length == 3 && Number(words[1], out var x) && Number(words[2], out var y))
         Input.Tap(x, y);
-    else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds))
+    else if (words[0] == "wait" && words.Length == 2 && Number(words[1], out var seconds))
         Engine.Run(seconds);
     else
     {
-        Console.WriteLine($"Unknown command: {line.Trim()} (commands: click NAME, tap X Y, wait SECONDS, quit)");
+        Console.WriteLine($"Unknown command: {line.Trim()}");
         continue;
     }
     Engine.Run(1);
     Show();
 }
+
+static bool Number(string word, out float value) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
 static void Show()
 {

@@ -92,9 +92,10 @@ public static class Scenes
             .Set("_confirmExitScreen", confirm.AddComponent<UIConfirmExitScreen>()
                 .Set("_root", panel.transform)
                 .Set("_yesButton", Button("da", panel.transform, "Da"))
-                .Set("_noButton", Button("nu", panel.transform, "Nu")));
-        Template(root.transform);
-        Completed(root.transform);
+                .Set("_noButton", Button("nu", panel.transform, "Nu")))
+            .Set("_questionsMap", Questions)
+            .Set("_template", Template(root.transform))
+            .Set("_completedScreen", Completed(root.transform));
     }
 
     static QuestionTemplate Template(Transform parent)

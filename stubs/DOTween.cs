@@ -5,12 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease
-    {
-        OutExpo,
-        InOutExpo,
-        OutBack,
-    }
+    public enum Ease { OutExpo, InOutExpo, OutBack }
 
     public static class DOTween
     {

@@ -51,10 +51,7 @@ namespace UnityEngine.SceneManagement
         public GameObject[] GetRootGameObjects() => Engine.roots.ToArray();
     }
 
-    public enum LoadSceneMode
-    {
-        Single,
-    }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {

@@ -76,13 +76,10 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
     }
 
-    public class Behaviour : Component
-    {
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
-        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         bool awake;
         internal bool started;
 
@@ -102,14 +99,10 @@ namespace UnityEngine
 
         internal object Call(string method, params object[] args)
         {
-            var key = (GetType(), method, args.Length);
-            if (!methods.TryGetValue(key, out var found))
-            {
-                for (var type = GetType(); found == null && type != typeof(MonoBehaviour); type = type.BaseType)
-                    found = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
-                methods[key] = found;
-            }
+            MethodInfo found = null;
+            for (var type = GetType(); found == null && type != typeof(MonoBehaviour); type = type.BaseType)
+                found = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
             return found?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
     }
@@ -205,9 +198,7 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
     }
 
-    public class Sprite : Object
-    {
-    }
+    public class Sprite : Object { }
 
     public class Camera : Behaviour
     {
@@ -231,14 +222,8 @@ namespace UnityEngine
         public void AddForce(Vector2 force) => velocity = velocity + force * (Time.fixedDeltaTime / mass);
     }
 
-    public class Collider2D : Component
-    {
-    }
-
-    public class Collision2D
-    {
-        public Collider2D collider;
-    }
+    public class Collider2D : Component { }
+    public class Collision2D { public Collider2D collider; }
 
     public struct Vector2
     {
@@ -264,13 +249,7 @@ namespace UnityEngine
         public static float deltaTime => fixedDeltaTime;
     }
 
-    public enum KeyCode
-    {
-        A,
-        D,
-        LeftArrow,
-        RightArrow,
-    }
+    public enum KeyCode { A, D, LeftArrow, RightArrow }
 
     // SetKey, Tap and Click are the host's: a player's keys and mouse.
     public static class Input
@@ -349,31 +328,14 @@ namespace UnityEngine
         public override bool keepWaiting => Time.time < until - 0.0001f;
     }
 
-    public class GUILayoutOption
-    {
-    }
-
+    public class GUILayoutOption { }
     public static class GUILayout
     {
         public static GUILayoutOption Width(float width) => new GUILayoutOption();
     }
 
-    public class SerializeField : Attribute
-    {
-    }
-
-    public class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header) { }
-    }
-
-    public class SpaceAttribute : Attribute
-    {
-    }
-
-    public class CreateAssetMenuAttribute : Attribute
-    {
-        public string fileName, menuName;
-        public int order;
-    }
+    public class SerializeField : Attribute { }
+    public class SpaceAttribute : Attribute { }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
 }

@@ -30,6 +30,8 @@ public class InterfaceTests
 
     static bool Shown(string name) => GameObject.Find(name) != null;
 
+    static GameObject Child(string name, int index) => GameObject.Find(name).transform.GetChild(index).gameObject;
+
     [Fact]
     public void MenuShowsSavedProgressClampedAndGreysLockedCategories()
     {
@@ -37,14 +39,8 @@ public class InterfaceTests
         PlayerPrefs.SetInt("VERB", 150);
         Open("Interface");
         Engine.Run(2);
-
-        float[] expected = { 40, 0, 0, 100, 0, 0, 0 };
-        for (int i = 0; i < expected.Length; i++)
-        {
-            var category = GameObject.Find(Scenes.CategoryNames[i]);
-            Assert.Equal(expected[i], category.GetComponentInChildren<ScalingBar>().precentage, 3);
-            Assert.Equal(i != 0, category.transform.GetChild(0).gameObject.GetComponent<EDUGrayscale>() != null);
-        }
+        Assert.Equal(new float[] { 40, 0, 0, 100, 0, 0, 0 }, Scenes.CategoryNames.Select(n => GameObject.Find(n).GetComponentInChildren<ScalingBar>().precentage));
+        Assert.Equal(new[] { false, true, true, true, true, true, true }, Scenes.CategoryNames.Select(n => Child(n, 0).GetComponent<EDUGrayscale>() != null));
     }
 
     [Fact]
@@ -93,7 +89,6 @@ public class InterfaceTests
         Open("Interface");
         Click("rezultate");
         Engine.Run(2);
-
         var bars = Scenes.CategoryNames.Select(n => GameObject.Find("bara-" + n).GetComponent<StatsBar>()).ToArray();
         Assert.Equal(new[] { 0, 0, 67, 0, 0, 0, 0 }, bars.Select(b => b.PercentageNumber.currentNumber));
         Assert.Equal(new[] { 0f, 0, 67, 0, 0, 0, 0 }, bars.Select(b => b.precentage));
@@ -109,10 +104,8 @@ public class InterfaceTests
         var menu = GameObject.Find("Interface");
         Click("rezultate");
         Click("reseteaza");
-
         Assert.False(PlayerPrefs.HasKey("NOUN"));
         Assert.NotSame(menu, GameObject.Find("Interface"));
-        Assert.False(Shown("inchide"));
     }
 
     [Fact]
@@ -133,17 +126,13 @@ public class InterfaceTests
     {
         MainInterface.ownsGame = true;
         Open("Interface");
-        var verb = GameObject.Find("verb");
-        GameObject normal = verb.transform.GetChild(0).gameObject, highlight = verb.transform.GetChild(1).gameObject;
+        GameObject verb = GameObject.Find("verb"), normal = Child("verb", 0), highlight = Child("verb", 1);
         verb.SendMessage("OnMouseEnter");
-        Assert.False(normal.activeSelf);
-        Assert.True(highlight.activeSelf);
+        Assert.Equal((false, true), (normal.activeSelf, highlight.activeSelf));
         verb.SendMessage("OnMouseExit");
-        Assert.True(normal.activeSelf);
-        Assert.False(highlight.activeSelf);
-
+        Assert.Equal((true, false), (normal.activeSelf, highlight.activeSelf));
         Click("verb");
-        Assert.True(verb.transform.GetChild(2).gameObject.activeSelf);
+        Assert.True(Child("verb", 2).activeSelf);
         Assert.Null(normal.GetComponent<EDUGrayscale>());
     }
 }

@@ -4,57 +4,46 @@ using Xunit;
 
 public class RocketCharTests
 {
-    static RocketChar Rocket()
+    readonly RocketChar rocket;
+
+    public RocketCharTests()
     {
         var go = new GameObject("rocket");
         go.AddComponent<Rigidbody2D>();
-        var rocket = go.AddComponent<RocketChar>();
+        rocket = go.AddComponent<RocketChar>();
         rocket.minX = -1;
         rocket.maxX = 1;
         rocket.horizontalSpeed = 10;
-        return rocket;
+    }
+
+    float Hold(KeyCode key, float seconds)
+    {
+        Input.SetKey(key, true);
+        Engine.Run(seconds);
+        Input.SetKey(key, false);
+        return rocket.transform.position.x;
     }
 
     [Fact]
     public void HeldKeysMoveEachFixedFrameWithinBoundsWhileItCanMove()
     {
-        var rocket = Rocket();
         float step = rocket.horizontalSpeed * Time.fixedDeltaTime;
-
-        Input.SetKey(KeyCode.D, true);
-        Engine.Run(Time.fixedDeltaTime);
-        Assert.Equal(step, rocket.transform.position.x, 4);
-        Engine.Run(1);
-        Input.SetKey(KeyCode.D, false);
-        Assert.InRange(rocket.transform.position.x, rocket.maxX - step, rocket.maxX);
-
-        Input.SetKey(KeyCode.LeftArrow, true);
-        Engine.Run(1);
-        Assert.InRange(rocket.transform.position.x, rocket.minX, rocket.minX + step);
-
-        float x = rocket.transform.position.x;
+        Assert.Equal(step, Hold(KeyCode.D, Time.fixedDeltaTime), 4);
+        Assert.InRange(Hold(KeyCode.RightArrow, 1), rocket.maxX - step, rocket.maxX);
+        Assert.InRange(Hold(KeyCode.A, 1), rocket.minX, rocket.minX + step);
         rocket.canMove = false;
-        Input.SetKey(KeyCode.LeftArrow, false);
-        Input.SetKey(KeyCode.D, true);
-        Engine.Run(0.5f);
-        Input.SetKey(KeyCode.D, false);
-        Assert.Equal(x, rocket.transform.position.x);
+        Assert.Equal(rocket.transform.position.x, Hold(KeyCode.D, 0.5f));
     }
 
     [Fact]
     public void AddJumpStopsAFallAndNeverPushesPastJumpMaxForce()
     {
-        var rocket = Rocket();
         float fullSpeed = rocket.jumpMaxForce * Time.fixedDeltaTime / rocket.body.mass;
-
         rocket.body.velocity = new Vector2(3, -4);
         rocket.addJump();
-        Assert.Equal(0, rocket.body.velocity.x);
-        Assert.Equal(fullSpeed, rocket.body.velocity.y, 3);
-
+        Assert.Equal((0, fullSpeed), (rocket.body.velocity.x, rocket.body.velocity.y));
         rocket.addJump();
         Assert.Equal(fullSpeed, rocket.body.velocity.y, 3);
-
         rocket.body.velocity = new Vector2(0, fullSpeed / 2);
         rocket.addJump();
         Assert.Equal(fullSpeed, rocket.body.velocity.y, 3);
@@ -63,16 +52,13 @@ public class RocketCharTests
     [Fact]
     public void CollisionsAndTriggersReachSubscribers()
     {
-        var rocket = Rocket();
         var wall = new GameObject("wall").AddComponent<Collider2D>();
         var collision = new Collision2D { collider = wall };
         object hit = null, triggered = null;
         rocket.RocketCharHit += (r, c, col) => hit = (r, c, col);
         rocket.RocketCharTriggered += (r, c) => triggered = (r, c);
-
         rocket.gameObject.SendMessage("OnCollisionEnter2D", collision);
         rocket.gameObject.SendMessage("OnTriggerEnter2D", wall);
-
         Assert.Equal((rocket, wall, collision), hit);
         Assert.Equal((rocket, wall), triggered);
     }

@@ -114,6 +114,7 @@ namespace Scripts.Asalt.Gameplay
                 var btn = answersButton[i];
                 TMP_Text answerText = btn.GetComponentInChildren<TMP_Text>();
                 answerText.SetText(answers[i]);
+                btn.onClick.RemoveAllListeners();
                 btn.onClick.AddListener(() =>
                 {
                     OnAnswer?.Invoke(btn, answerText.text);
