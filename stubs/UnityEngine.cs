@@ -19,7 +19,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
 
-        public GameObject(string name = "New Game Object")
+        public GameObject(string name)
         {
             this.name = name;
             transform = new RectTransform { gameObject = this };
