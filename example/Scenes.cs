@@ -39,7 +39,7 @@ public static class Scenes
         var buyBox = Make("cumpara", root.transform);
         Text("text", buyBox.transform, "Cumpără jocul complet pentru a debloca această categorie.");
         var toastr = (RectTransform)Make("toastr", root.transform, false).transform;
-        toastr.anchoredPosition.y = 80;
+        toastr.anchoredPosition = new Vector2(0, 80);
         Text("text", toastr, "Alege cel puțin o categorie.");
         var categories = CategoryNames.Select((name, i) => Category(name, (Category)i, root.transform)).ToArray();
         root.AddComponent<AsaltInterface>()

@@ -67,6 +67,25 @@ public class GameplayTests
     }
 
     [Fact]
+    public void ACategoryLeftOutByTheLimitKeepsItsProgress()
+    {
+        var items = Scenes.Questions.Questions[0].TestsItems;
+        items.AddRange(Enumerable.Repeat(items[0], 17));
+        AsaltInterface.Filters = new[] { 0, 1 };
+        PlayerPrefs.SetInt("ADJECTIVE", 50);
+        InterfaceTests.Open("TestScene");
+        items.RemoveRange(3, 17);
+        for (int i = 0; i < 20; i++)
+        {
+            Answer(true);
+            Engine.Run(2);
+        }
+
+        Assert.Contains("20 din 20", Message());
+        Assert.Equal((100, 50), (PlayerPrefs.GetInt("NOUN"), PlayerPrefs.GetInt("ADJECTIVE")));
+    }
+
+    [Fact]
     public void AQuestionTakesOneAnswerAndAReusedTemplateAnswersOncePerClick()
     {
         AsaltInterface.Filters = new[] { 0 };

@@ -82,7 +82,7 @@ namespace Scripts.Asalt.Gameplay
                 return;
             }
 
-            foreach (var filter in AsaltInterface.Filters)
+            foreach (var filter in _questions.Select(q => q.Filter).Distinct())
             {
                 int right = _rightAnswerFilters.Count(f => f == filter);
                 PlayerPrefs.SetInt(((Category)filter).ToString(), right * 100 / _questions.Count(q => q.Filter == filter));
