@@ -13,9 +13,9 @@ namespace Scripts.Asalt.Utils
     {
         public List<TestQuestion> Questions = new List<TestQuestion>();
 
-        public GUILayoutOption[] Data => GUILayoutOption();
+        public GUILayoutOption[] Data => GetLayoutOptions();
 
-        private GUILayoutOption[] GUILayoutOption()
+        private GUILayoutOption[] GetLayoutOptions()
         {
             return Questions.Select(q => GUILayout.Width(100)).ToArray();
         }
@@ -27,7 +27,7 @@ namespace Scripts.Asalt.Utils
 
         public TestsItem[] GetAllQuestions()
         {
-            List<TestsItem> cQuestions = new List<TestsItem>();
+            List<TestsItem> testItems = new List<TestsItem>();
             // find all unused questions
             foreach (var question in Questions)
             {
@@ -42,11 +42,11 @@ namespace Scripts.Asalt.Utils
 
                     if (!PlayerPrefs.HasKey(new Crypto().Encrypt(sb.ToString())))
                     {
-                        cQuestions.Add(item);
+                        testItems.Add(item);
                     }
                     else
                     {
-                        Debug.Log("Question: " + item.Question + " is used! "+ Array.IndexOf(question.TestsItems.ToArray(), item));
+                        Debug.Log("Question: " + item.Question + " is used! "+ question.TestsItems.IndexOf(item));
 
                     }
                 }
@@ -54,25 +54,25 @@ namespace Scripts.Asalt.Utils
             }
 
             //fill questions to 20/items for test
-            if (cQuestions.Count < 20)
+            if (testItems.Count < 20)
             {
                 foreach (var question in Questions)
                 {
                     foreach (var item in question.TestsItems)
                     {
-                        if (!cQuestions.Contains(item))
+                        if (!testItems.Contains(item))
                         {
-                            cQuestions.Add(item);
+                            testItems.Add(item);
 
-                            if (cQuestions.Count >= 20)
+                            if (testItems.Count >= 20)
                             {
-                                return cQuestions.ToArray();
+                                return testItems.ToArray();
                             }
                         }
                     }
                 }
             } 
-            return cQuestions.ToArray();
+            return testItems.ToArray();
         }
 
         public int GetTestItemIndex(TestsItem testItem)
@@ -83,7 +83,7 @@ namespace Scripts.Asalt.Utils
                 {
                     if (item == testItem)
                     {
-                        return Array.IndexOf(question.TestsItems.ToArray(), testItem);
+                        return question.TestsItems.IndexOf(testItem);
                     }
                 }
             }
