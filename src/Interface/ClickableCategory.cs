@@ -88,10 +88,10 @@ namespace Scripts.Asalt.Interface
             }
         }
 
-        private void ToggleGameObjectState(GameObject gameObject, bool state)
+        private void ToggleGameObjectState(GameObject target, bool state)
         {
-            if (gameObject != null && gameObject.activeSelf != state)
-                gameObject.SetActive(state);
+            if (target != null && target.activeSelf != state)
+                target.SetActive(state);
             
         }
     }

@@ -84,10 +84,10 @@ namespace Scripts.Asalt.UI
             ///Skip update if panel is hidden or events meant to be disabled
             if (IsHidden || _lockEvents) return;
 
-            var mousePosWorlPos = EDUCam.Instance.attachedCamera.ScreenToWorldPoint(Input.mousePosition).y <= 4; //y vealue in arbitrary units
+            var mouseInLowerArea = EDUCam.Instance.attachedCamera.ScreenToWorldPoint(Input.mousePosition).y <= 4; //y vealue in arbitrary units
             var mouseIsDown = Input.GetMouseButtonDown(0);
 
-            if (mousePosWorlPos && mouseIsDown)
+            if (mouseInLowerArea && mouseIsDown)
             {
                 _lockEvents = true;
                 Continue();
